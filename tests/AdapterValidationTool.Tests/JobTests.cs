@@ -207,7 +207,7 @@ public class JobTests
             Ui.Dialog<SetLogForm>(f =>
             {
                 Ui.Click(f, "LogDataLink");
-                Ui.Escape(f);
+                Ui.Escape(Ui.Find<Control>(f, "LogFileSize"));
                 Assert.False(f.Visible);
             }, () => Ui.Click(window, "bt_ConfigureLog"));
             Assert.Equal(written, File.ReadAllText(Ui.Ini));

@@ -49,11 +49,10 @@ static class Ui
     }
 
     /// <summary>
-    /// Escape as the keyboard gives it: a key-down message to the control that has the focus.
+    /// Escape typed while the control has the focus: the key-down message goes to that control.
     /// </summary>
-    public static void Escape(Form form)
+    public static void Escape(Control focused)
     {
-        Control focused = form.ActiveControl ?? form;
         Message keyDown = Message.Create(focused.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
         typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(focused, new object[] { keyDown });
         Application.DoEvents();
