@@ -149,7 +149,7 @@ public class JobTests
         }
         finally
         {
-            Process.Start(Path.Combine(Ui.StubsFolder(), "bin", "I6Server"));
+            Process.Start(new ProcessStartInfo(Path.Combine(Ui.StubsFolder(), "bin", "I6Server")) { UseShellExecute = false });
         }
     }
 
