@@ -163,6 +163,7 @@ public class JobTests
             Ui.Dialog<Form3>(f =>
             {
                 Ui.Click(f, "ch_CAN1");
+                Ui.Click(f, "ch_J1708");
                 Ui.Click(f, "radioButtonForCsv");
                 Ui.Click(f, "tb_startlog");
             }, () => Ui.Click(window, "bt_Logger"));
@@ -177,8 +178,9 @@ public class JobTests
             Ui.Click(window, "bt_StopTest");
 
             Assert.Equal("MSG SOURCE,TIME-STAMP,MID,PGN,PRIO,SA,DA,MESSAGE", lines[0]);
-            Assert.InRange(lines.Length, 100, 200);
-            Assert.All(lines.Skip(1), l => Assert.Matches(@"^CAN-1,[0-9:.]+,00 FE CA,06,00,FF,01 02 03$", l));
+            Assert.InRange(lines.Length, 120, 240);
+            Assert.All(lines.Skip(1), l => Assert.Matches(@"^(CAN-1,[0-9:.]+,,00 FE CA,06,00,FF,01 02 03|J1708,[0-9:.]+,80,,,,,54 00)$", l));
+            Assert.Contains(lines, l => l.StartsWith("J1708,"));
         }
     }
 
