@@ -102,6 +102,7 @@ namespace Adapter_Validation_Tool
 		public StreamWriter EventLogger;
 		private string Type_of_msg = String.Empty;
 		private Mutex _mEvent;
+		private readonly object oTraceLock = new object();
 
         public DataRead(AdapterValidationTool forma, Int16 channel, int Baud, bool logging)
         {
@@ -153,7 +154,8 @@ namespace Adapter_Validation_Tool
             string rcvdData = String.Empty;
 
 			// This named mutex serialises writes to the shared event log across processes.
-			// WriteEventLog opens it by name, so Start must run first.
+			// WriteEventLog opens and closes its own handle by name for each event, so Start must
+			// run first; this handle keeps the name open while the reader runs.
 			_mEvent = new Mutex(false, "INLINE_6_MUTEX_4_EVENT_LOG");
 			// Trace times are offset from the form's start time, matching the event timestamps
 			// written by WriteEventLog.
@@ -176,7 +178,10 @@ namespace Adapter_Validation_Tool
                 nBytesRx = Adapter.ReadMssage(ClientID, ref msg, 1);
                 if (nBytesRx > 0)
                 {
-                   nMsgCnt++;
+                   lock (oTraceLock)
+                   {
+                       nMsgCnt++;
+                   }
                     if (nSelected_channel == J1708_CHANNEL)
                     {
 	                    Type_of_msg = "J1708";
@@ -215,7 +220,10 @@ namespace Adapter_Validation_Tool
 					// dropping three leaves four, e.g. 00:01:02.1234567 becomes 00:01:02.1234.
 					Time = Time.Remove(Time.Length - 3);
 					tracemsg = Type_of_msg + "\t\t" + Time + "\t" + rcvdmid + "\t" + rcvdPGN + "\t" + rcvdPriority + "\t" + rcvdSA + "\t" + rcvdDA + "\t\t" + rcvdData;
-					SecEventData = SecEventData + tracemsg + Environment.NewLine;
+					lock (oTraceLock)
+					{
+						SecEventData = SecEventData + tracemsg + Environment.NewLine;
+					}
                     if (bLog)
                     {
 
@@ -274,8 +282,12 @@ namespace Adapter_Validation_Tool
             string strMsgCntCalc = String.Empty;
             float fBusLoadCalc = (float)0.0;
             // The count is taken and reset each tick, so it is messages per second.
-            UInt64 nMsgDump = nMsgCnt;
-            nMsgCnt = 0;
+            UInt64 nMsgDump;
+            lock (oTraceLock)
+            {
+                nMsgDump = nMsgCnt;
+                nMsgCnt = 0;
+            }
 			strMsgCntCalc = Convert.ToString(nMsgDump) + "Msg/Sec";
             // Integer division happens before the float conversion, so load is a whole percent.
             // Example: 920 msgs at 250K gives 92000/1840 = 50%.
@@ -283,8 +295,11 @@ namespace Adapter_Validation_Tool
 			// Seconds with no traffic do not advance the index, so the ring holds the last six
 			// seconds that had traffic.
 			if (SecEventData != String.Empty) {
-				EventStruct.EventTrace[nEventTrace_index] = SecEventData;
-				SecEventData = String.Empty;
+				lock (oTraceLock)
+				{
+					EventStruct.EventTrace[nEventTrace_index] = SecEventData;
+					SecEventData = String.Empty;
+				}
 				nEventTrace_index++;
 				if (nEventTrace_index >= EVENT_LOG_DURATION) {
 					nEventTrace_index = 0;
@@ -450,10 +465,10 @@ namespace Adapter_Validation_Tool
 			int j = 0;
 			int connstate = -1;
 
-			_mEvent = Mutex.OpenExisting("INLINE_6_MUTEX_4_EVENT_LOG");
+			Mutex mEvent = Mutex.OpenExisting("INLINE_6_MUTEX_4_EVENT_LOG");
 			// If the mutex is not acquired within 5 s the event is dropped and no event state
 			// changes.
-			if (_mEvent.WaitOne(5000))
+			if (mEvent.WaitOne(5000))
 			{
 				string path = Environment.GetFolderPath(
 									Environment.SpecialFolder.CommonApplicationData);
@@ -462,24 +477,26 @@ namespace Adapter_Validation_Tool
 				// The limit is in megabytes, read from the ini file, with 25 as the default.
 				long IlogLimit = GetPrivateProfileInt(INI_LOG_SECTION, KRY_LOG_SIZE, (int)DEFAULT_FILE_SIZE, inipath);
 
-				EventLogger = new StreamWriter(path + "\\EventLog.txt", true);
-				long fileSize = EventLogger.BaseStream.Length;
-				// Past the limit the file is overwritten rather than appended, and the header is
-				// printed again. 25 MB is 26,214,400 bytes.
-				if (fileSize > (IlogLimit * 1024L * 1024L))
-				{
-					EventLogger.Close();
-					EventLogger.Dispose();
-					EventLogger = new StreamWriter(path + "\\EventLog.txt", false);
-					bHeaderPrinted = false;
-				}
-				EventLogger.AutoFlush = true;
-				string MessageDataTag = "MSG SOURCE\tTIME-STAMP\tMID\tPGN\t\tPRIO\tSA\tDA\t\tMESSAGE" + Environment.NewLine;
-				string SperatorLine= new string('-', 120);
-				MessageDataTag = SperatorLine + Environment.NewLine + MessageDataTag + SperatorLine + Environment.NewLine;
-
+				// A missing folder or a locked file is shown like any other error, and the mutex
+				// is still released.
 				try
 				{
+					EventLogger = new StreamWriter(path + "\\EventLog.txt", true);
+					long fileSize = EventLogger.BaseStream.Length;
+					// Past the limit the file is overwritten rather than appended, and the header is
+					// printed again. 25 MB is 26,214,400 bytes.
+					if (fileSize > (IlogLimit * 1024L * 1024L))
+					{
+						EventLogger.Close();
+						EventLogger.Dispose();
+						EventLogger = new StreamWriter(path + "\\EventLog.txt", false);
+						bHeaderPrinted = false;
+					}
+					EventLogger.AutoFlush = true;
+					string MessageDataTag = "MSG SOURCE\tTIME-STAMP\tMID\tPGN\t\tPRIO\tSA\tDA\t\tMESSAGE" + Environment.NewLine;
+					string SperatorLine= new string('-', 120);
+					MessageDataTag = SperatorLine + Environment.NewLine + MessageDataTag + SperatorLine + Environment.NewLine;
+
 					if (eventState != EVENT_LOG_STOPPED)
 					{
 						// On stop the connection is not tested, so connstate stays -1.
@@ -494,14 +511,14 @@ namespace Adapter_Validation_Tool
 						TimeSpan DisConnectTime = DateTime.Now - CurrentForm.Start_time;
 
 						// Hours come from TotalHours so runs past a day keep counting, e.g.
-						// 27:05:03.0042. Milliseconds are padded to four digits.
+						// 27:05:03.0042. The fraction is in ten-thousandths of a second, as in the trace.
 						if (DisConnectTime.Hours < 99) {
 							EventStruct.Disconnect_Time =
-								Convert.ToInt16(Math.Floor(DisConnectTime.TotalHours)).ToString("D2") + ":" + DisConnectTime.Minutes.ToString("D2") + ":" + DisConnectTime.Seconds.ToString("D2") + "." + DisConnectTime.Milliseconds.ToString("D4");
+								Convert.ToInt16(Math.Floor(DisConnectTime.TotalHours)).ToString("D2") + ":" + DisConnectTime.Minutes.ToString("D2") + ":" + DisConnectTime.Seconds.ToString("D2") + "." + (DisConnectTime.Ticks / 1000 % 10000).ToString("D4");
 						}
 						else {
 							EventStruct.Disconnect_Time =
-								Convert.ToInt16(Math.Floor(DisConnectTime.TotalHours)).ToString("D2") + ":" + DisConnectTime.Minutes.ToString("D2") + ":" + DisConnectTime.Seconds.ToString("D2") + "." + DisConnectTime.Milliseconds.ToString("D4");
+								Convert.ToInt16(Math.Floor(DisConnectTime.TotalHours)).ToString("D2") + ":" + DisConnectTime.Minutes.ToString("D2") + ":" + DisConnectTime.Seconds.ToString("D2") + "." + (DisConnectTime.Ticks / 1000 % 10000).ToString("D4");
 						}
 
 						// A TestConnection result of 142 is reported as USB Disconnected; any
@@ -567,11 +584,11 @@ namespace Adapter_Validation_Tool
 						TimeSpan ConnectTime = System_CurrentTimeData - CurrentForm.Start_time;
 						if (ConnectTime.Hours < 99) {
 							EventStruct.Connect_Time =
-								Convert.ToInt16(Math.Floor(ConnectTime.TotalHours)).ToString("D2") + ":" + ConnectTime.Minutes.ToString("D2") + ":" + ConnectTime.Seconds.ToString("D2") + "." + ConnectTime.Milliseconds.ToString("D4");
+								Convert.ToInt16(Math.Floor(ConnectTime.TotalHours)).ToString("D2") + ":" + ConnectTime.Minutes.ToString("D2") + ":" + ConnectTime.Seconds.ToString("D2") + "." + (ConnectTime.Ticks / 1000 % 10000).ToString("D4");
 						}
 						else {
 							EventStruct.Connect_Time =
-								Convert.ToInt16(Math.Floor(ConnectTime.TotalHours)).ToString("D2") + ":" + ConnectTime.Minutes.ToString("D2") + ":" + ConnectTime.Seconds.ToString("D2") + "." + ConnectTime.Milliseconds.ToString("D4");
+								Convert.ToInt16(Math.Floor(ConnectTime.TotalHours)).ToString("D2") + ":" + ConnectTime.Minutes.ToString("D2") + ":" + ConnectTime.Seconds.ToString("D2") + "." + (ConnectTime.Ticks / 1000 % 10000).ToString("D4");
 						}
 
 						EventLogger.Write(Type_of_msg + "\t\t" + EventStruct.Disconnect_Time + "\t\t****" + EventStruct.EventStatus + "****"
@@ -601,11 +618,13 @@ namespace Adapter_Validation_Tool
 						EventLogger.Flush();
 						EventLogger.Close();
 						EventLogger.Dispose();
+						EventLogger = null;
 					}
+					// The mutex is released only after the writer is closed.
+					mEvent.ReleaseMutex();
 				}
-				// The mutex is released only after the writer is closed.
-				_mEvent.ReleaseMutex();
 			}
+			mEvent.Dispose();
 		}//end log
     }//end class(DataRead)
 }//end namespace

@@ -567,6 +567,7 @@ namespace Adapter_Validation_Tool
             }
             catch
             {
+                FreeLibrary(m_hDLLHandle);
                 return ERR_SYSTEM_EXCEPTION_RESOLVE_API_ADDRESS;
             }
         }
@@ -607,6 +608,7 @@ namespace Adapter_Validation_Tool
             }
             catch
             {
+                FreeLibrary(m_hDLLHandle);
                 return ERR_SYSTEM_EXCEPTION_RESOLVE_API_ADDRESS;
             }
         }
@@ -640,9 +642,11 @@ namespace Adapter_Validation_Tool
                 if (nResult != ERR_NO_ERROR)
                     return nResult;
 
-                // The device and protocol checks that follow use only the parsed INI data, not the
-                // DLL.
+                // The DLL is loaded first, so a DLL that cannot be loaded or bound stops the connect
+                // with its own error.
                 nResult = (short)LoadLibrary();
+                if (nResult != ERR_NO_ERROR)
+                    return nResult;
 
                 //check device description is valid
                 for (i = 0; i < m_nNumofDeviceID; i++)
@@ -785,6 +789,7 @@ namespace Adapter_Validation_Tool
                 short nResult = ERR_NO_ERROR;
                 short nDeviceID = 0;
                 bool bfound = false;
+                bool bProtocolFound = false;
                 int i = 0;
 
                 //Update private elemntes with vendor specific information
@@ -793,7 +798,7 @@ namespace Adapter_Validation_Tool
                     return nResult;
 
                 nResult = (short)I5LoadLibrary();
-                // Unlike ClinetConnect, this method stops here if the DLL or its exports cannot be
+                // As in ClinetConnect, this method stops here if the DLL or its exports cannot be
                 // bound.
                 if (nResult != ERR_NO_ERROR)
                     return nResult;
@@ -825,7 +830,12 @@ namespace Adapter_Validation_Tool
                 //Check protocol 
                 for (i = 0; i < m_nNumOfProtocol; i++)
                 {
-                    if (m_cProtocolInfo[i].m_strProtocolName != strProtocolName || nChannel == ERR_NO_ERROR)
+                    if (m_cProtocolInfo[i].m_strProtocolName != strProtocolName)
+                    {
+                        continue;
+                    }
+                    bProtocolFound = true;
+                    if (nChannel == ERR_NO_ERROR)
                     {
                         break;
                     }
@@ -837,6 +847,11 @@ namespace Adapter_Validation_Tool
                     // added on this path.
                     strProtocolName = strProtocolName + ":Channel=" + nChannel.ToString();
                     break;
+                }
+
+                if (!bProtocolFound)
+                {
+                    return ERR_INVALID_PROTOCOL;
                 }
 
                 //TR-07128 : To make the connection through connection tool.
@@ -875,7 +890,7 @@ namespace Adapter_Validation_Tool
             }
             catch
             {
-                return ERR_SYSTEM_EXCEPTION_CLIENT_CONNECT;
+                return ERR_SYSTEM_EXCEPTION_CLIENT_DISCONNECT;
             }
         }
 

@@ -234,8 +234,8 @@ namespace Adapter_Validation_Tool
                     this.Close();
                 }
             }
-            // The field keeps the stored value until a radio is clicked. Pressing Set without a
-            // click rewrites it unchanged, including 1 or 2, which are shown as OFF.
+            // The field holds what the radios show: any stored value other than DATALINKVIEW,
+            // 1 or 2 included, is shown as OFF, and pressing Set without a click writes OFF.
             m_nLogFileSetting   = GetPrivateProfileInt(INI_LOG_SECTION, KEY_LOG_STATUS, LOG_OFF, m_strINIPath);
             switch(m_nLogFileSetting)
             {
@@ -244,6 +244,7 @@ namespace Adapter_Validation_Tool
                     break;
                 default:
                     LogOff.Checked = true;
+                    m_nLogFileSetting = LOG_OFF;
                     break;
             }
             // The stored size must fall within the control's 0 to 1000 range. NumericUpDown.Value

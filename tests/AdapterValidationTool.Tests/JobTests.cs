@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Adapter_Validation_Tool;
 using Xunit;
@@ -80,6 +81,8 @@ public class JobTests
         using (AdapterValidationTool window = Ui.Open())
         {
             Ui.Click(window, "bt_StartTest");
+            // Half a second back, every event falls in the second half of its second.
+            window.Start_time = window.Start_time.AddMilliseconds(-500);
             TextBox status = Ui.Find<TextBox>(window, "tb_CAN1Status");
             Assert.True(Ui.WaitFor(() => status.Text.Split('\n').Count(l => l.Contains("Disconnected")) == 3, 16), status.Text);
             Ui.Click(window, "bt_StopTest");
@@ -103,6 +106,9 @@ public class JobTests
             at = found + part.Length;
         }
         Assert.Contains("\t  \t00 FE CA\t06\t00\tFF\t\t01 02 03", log);
+        MatchCollection times = Regex.Matches(log, @"\t\t\d\d:\d\d:\d\d\.(\d{4})\t\t\*\*\*\*");
+        Assert.Equal(9, times.Count);
+        Assert.All(times.Cast<Match>(), m => Assert.Matches("^[5-9]", m.Groups[1].Value));
     }
 
     [Fact]

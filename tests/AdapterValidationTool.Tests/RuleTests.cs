@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Adapter_Validation_Tool;
 using Xunit;
@@ -75,6 +77,9 @@ public class RP1210BVendorRules
             Assert.Equal(1296, adapter.ClinetConnect("Inline 6 USB", "J1587", "250", 1));
             Assert.Equal(1297, adapter.ClinetConnect("Inline 6 USB", "J1939", "250", 3));
             Assert.Equal(1298, adapter.ClinetConnect("Inline 6 USB", "J1939", "125", 1));
+            // Inline 5 checks every listed protocol, not only the first.
+            Assert.Equal(1296, adapter.I5ClientConnect("Inline 6 USB", "J1587", 1));
+            Assert.Equal(1297, adapter.I5ClientConnect("Inline 6 USB", "J1708", 2));
         }
         finally
         {
@@ -84,6 +89,29 @@ public class RP1210BVendorRules
         Assert.Equal("Protocol not supported", adapter.GetLastErrorString(1296));
         Assert.Equal("Connect Cmd : Invalid channel", adapter.GetLastErrorString(1297));
         Assert.Equal("Connect Cmd : Invalid baud rate", adapter.GetLastErrorString(1298));
+    }
+
+    [Fact]
+    public void ClinetConnectReportsADriverThatDoesNotLoad()
+    {
+        string windir = Environment.GetEnvironmentVariable("windir");
+        string folder = Ui.TempFolder();
+        string driver = Environment.GetFolderPath(Environment.SpecialFolder.System) + "/I6EMPTY.dll";
+        File.WriteAllText(Path.Combine(folder, "RP121032.ini"), "[RP1210Support]\nAPIImplementations=I6EMPTY\n");
+        File.WriteAllText(Path.Combine(folder, "I6EMPTY.ini"), VENDOR + DEVICE + PROTOCOL);
+        File.WriteAllText(driver, "");
+        Environment.SetEnvironmentVariable("windir", folder);
+        RP1210BVendor adapter = new RP1210BVendor("I6EMPTY");
+        Environment.SetEnvironmentVariable("windir", windir);
+        try
+        {
+            Assert.Equal(1288, adapter.ClinetConnect("Inline 6 USB", "J1939", null, 1));
+        }
+        finally
+        {
+            File.Delete(driver);
+        }
+        Assert.Equal("Application failed to load DLL", adapter.GetLastErrorString(1288));
     }
 }
 
@@ -182,5 +210,35 @@ public class DataReadRules
         Assert.StartsWith("**************************************************" + Environment.NewLine + "Logging Started at", log);
         Assert.DoesNotContain("xx", log);
         Assert.Contains("****Connection Restored****", log);
+    }
+
+    [Fact]
+    public void AnEventLogThatCannotBeOpenedIsShownAndTheNextEventIsWritten()
+    {
+        File.Delete(Ui.EventLog);
+        Ui.Bus("CAN1 250000 0 1500 10 CA FE 00 06 00 FF 01", "CAN1 250000 3500 60000 10 CA FE 00 06 00 FF 01");
+        string away = Ui.LogFolder.TrimEnd('/') + ".away";
+        using (AdapterValidationTool window = Ui.Open())
+        {
+            Ui.Click(window, "bt_StartTest");
+            Directory.Move(Ui.LogFolder, away);
+            Form box = null;
+            try
+            {
+                // The disconnect's error box comes up on the timer's thread.
+                Assert.True(Ui.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Visible)) != null, 5));
+            }
+            finally
+            {
+                Directory.Move(away, Ui.LogFolder);
+            }
+            Assert.Contains(box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Select(field => field.GetValue(box) as string), s => s != null && s.Contains("EventLog.txt"));
+            box.Invoke((Action)box.Close);
+            Assert.True(Ui.WaitFor(() => Ui.Text(window, "tb_CAN1Status").Contains("Connection Restored"), 8));
+            Ui.Pump(0.5);
+            Ui.Click(window, "bt_StopTest");
+        }
+        Assert.Contains("****Connection Restored****", File.ReadAllText(Ui.EventLog));
     }
 }
