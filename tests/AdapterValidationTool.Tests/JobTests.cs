@@ -82,7 +82,7 @@ public class JobTests
         {
             Ui.Click(window, "bt_StartTest");
             // Half a second back, every event falls in the second half of its second.
-            window.Start_time = window.Start_time.AddMilliseconds(-500);
+            window.Start_time -= TimeSpan.FromMilliseconds(500);
             TextBox status = Ui.Find<TextBox>(window, "tb_CAN1Status");
             Assert.True(Ui.WaitFor(() => status.Text.Split('\n').Count(l => l.Contains("Disconnected")) == 3, 16), status.Text);
             Ui.Click(window, "bt_StopTest");
