@@ -243,13 +243,13 @@ namespace Adapter_Validation_Tool
 						{
 							switch (nSelected_channel)
 							{
-								case 1:
+								case CAN_CHANNEL_1:
 									CurrentForm.UpdateCAN1StatusBox("Test needs to be terminated.");
 									break;
-								case 2:
+								case CAN_CHANNEL_2:
 									CurrentForm.UpdateCAN2StatusBox("Test needs to be terminated.");
 									break;
-								case 3:
+								case J1708_CHANNEL:
 									CurrentForm.UpdateJ1708StatusBox("Test needs to be terminated.");
 									break;
 								default:
@@ -443,17 +443,17 @@ namespace Adapter_Validation_Tool
         public void SetBaud(int Baud)
         {
             nBaud = Baud;
-            if (Baud == 250000)
+            if (Baud == BAUD_250K)
             {
-                nBus_Load_Divisor = 1840;
+                nBus_Load_Divisor = FULL_BUS_LOAD_MSG_250K;
             }
-            else if (Baud == 500000)
+            else if (Baud == BAUD_500K)
             {
-                nBus_Load_Divisor = 3200;
+                nBus_Load_Divisor = FULL_BUS_LOAD_MSG_500K;
             }
-            else if (Baud == 9600)
+            else if (Baud == BAUD_9600)
             {
-                nBus_Load_Divisor = 125;
+                nBus_Load_Divisor = FULL_BUS_LOAD_MSG_9600;
             }
             else
                 nBus_Load_Divisor = 65535;

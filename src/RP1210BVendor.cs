@@ -66,7 +66,7 @@ namespace Adapter_Validation_Tool
         /// <summary>
         /// A zero default means "no channel" for connect calls and "do not block" for GetHWStatus.
         /// </summary>
-        private const int NULL_INT                                      = 0;        //Constant for Zero index
+        private const int NULL_INT                                      = 0;        //Constant for no channel and no blocking
         /// <summary>
         /// This value is used when the vendor INI has no Multi&lt;protocol&gt;Channels key for a
         /// protocol.
@@ -481,7 +481,7 @@ namespace Adapter_Validation_Tool
                 for (i = 0; i < m_nNumOfProtocol; i++)
                 {
                     //Number of channels
-                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[0].ToString(),"Multi" + m_cProtocolInfo[i].m_strProtocolName + "Channels", null, strbChannelinfo, MAX_BUFF_SIZE, strVendorINIPath);
+                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[INDEX_ZERO].ToString(),"Multi" + m_cProtocolInfo[i].m_strProtocolName + "Channels", null, strbChannelinfo, MAX_BUFF_SIZE, strVendorINIPath);
                     // A missing key gives one channel. A non-numeric value makes Convert.ToInt32
                     // throw, and the method then returns ERR_SYSTEM_EXCEPTION_PARSE_VENDOR_INI.
                     if (strbChannelinfo.Length > 0)
@@ -681,7 +681,7 @@ namespace Adapter_Validation_Tool
                         // A zero channel, which is the default, means no channel was requested. In
                         // that case the protocol string goes to the DLL without a ":Channel="
                         // suffix, and the channel is not checked against the configured count.
-                        if (nChannel != ERR_NO_ERROR)
+                        if (nChannel != NULL_INT)
                         {
                             // m_nNumberofChannel comes from the vendor INI or is
                             // DEFAULT_NUMBER_OF_CHANNEL. With the default of 1, any channel above
@@ -835,7 +835,7 @@ namespace Adapter_Validation_Tool
                         continue;
                     }
                     bProtocolFound = true;
-                    if (nChannel == ERR_NO_ERROR)
+                    if (nChannel == NULL_INT)
                     {
                         break;
                     }
@@ -1022,7 +1022,7 @@ namespace Adapter_Validation_Tool
                     // own error codes are negated before returning them to keep them apart from a
                     // successful read. Example: ERR_VENDOR_INFO_NOT_PRESENT, which is 1282, comes
                     // back as -1282.
-                    nRetVal = (short)(-1 * nResult);
+                    nRetVal = (short)(MINUS_ONE * nResult);
                     return nRetVal;
                 }
             
@@ -1030,7 +1030,7 @@ namespace Adapter_Validation_Tool
 
                 if (nResult != ERR_NO_ERROR)
                 {
-                    nRetVal = (short)(-1 * nResult);
+                    nRetVal = (short)(MINUS_ONE * nResult);
                     return nRetVal;
                 }
 
