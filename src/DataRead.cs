@@ -71,7 +71,7 @@ namespace Adapter_Validation_Tool
 
 		private const string INI_LOG_SECTION = "I6TrayApp";
 		private const string KEY_LOG_STATUS = "LogStatus";
-		private const string KRY_LOG_SIZE = "LogFileSize";
+		private const string KEY_LOG_SIZE = "LogFileSize";
 
 		[DllImport("kernel32.dll")]
 		extern static uint GetPrivateProfileInt
@@ -91,7 +91,7 @@ namespace Adapter_Validation_Tool
         private int nBus_Load_Divisor;
         public bool bLog;
 		public delegate void dBaudRate(short channel);
-        private dBaudRate Data_Rx;
+        private dBaudRate TestBaudRate;
         private bool bDataLinkConnect_Status_updated=true;
         private bool bDataLinkDisConnect_Status_updated=true;
 		public delegate int dTestConnection(short channel);
@@ -104,13 +104,13 @@ namespace Adapter_Validation_Tool
 		private Mutex _mEvent;
 		private readonly object oTraceLock = new object();
 
-        public DataRead(AdapterValidationTool forma, Int16 channel, int Baud, bool logging)
+        public DataRead(AdapterValidationTool form, Int16 channel, int Baud, bool logging)
         {
-			CurrentForm = forma;
+			CurrentForm = form;
             nSelected_channel = channel;
             nBaud = Baud;
             bLog = logging;
-            Data_Rx = new dBaudRate(CurrentForm.TestBaudRate);
+            TestBaudRate = new dBaudRate(CurrentForm.TestBaudRate);
             TestConnection = new dTestConnection(CurrentForm.TestConnection);
 
             // J1708 always uses the 9600 divisor; nBaud keeps the value passed in.
@@ -277,7 +277,7 @@ namespace Adapter_Validation_Tool
 			bHeaderPrinted = false; //reset for next time
 	    }//end Start()		  
 
-        private void ReadingTime_Tick(Object sender)
+        private void ReadingTime_Tick(Object state)
         {
             string strMsgCntCalc = String.Empty;
             float fBusLoadCalc = (float)0.0;
@@ -317,7 +317,7 @@ namespace Adapter_Validation_Tool
 					{
 						bDataLinkDisConnect_Status_updated = true;
 						WriteEventLog(EVENT_LOG_DISCONNECT);
-						Data_Rx(nSelected_channel);
+						TestBaudRate(nSelected_channel);
 					}
 					bDataLinkConnect_Status_updated = false;
 					CurrentForm.UpdateCAN1DataLinkStatus("Not Connected");
@@ -334,7 +334,7 @@ namespace Adapter_Validation_Tool
 						CurrentForm.UpdateCAN1StatusBox("Connection Restored");
 						WriteEventLog(EVENT_LOG_RECONNECT);
 						bDataLinkConnect_Status_updated = true;
-						Data_Rx(nSelected_channel);                        
+						TestBaudRate(nSelected_channel);                        
 					}
 					bDataLinkDisConnect_Status_updated = false;
 				    CurrentForm.UpdateCAN1DataLinkStatus("Connected");
@@ -365,7 +365,7 @@ namespace Adapter_Validation_Tool
 						{						
 							bDataLinkDisConnect_Status_updated = true;
 							WriteEventLog(EVENT_LOG_DISCONNECT);
-							Data_Rx(nSelected_channel);
+							TestBaudRate(nSelected_channel);
 						}
 						bDataLinkConnect_Status_updated = false;
 						CurrentForm.UpdateCAN2DataLinkStatus("Not Connected");
@@ -383,7 +383,7 @@ namespace Adapter_Validation_Tool
 							CurrentForm.UpdateCAN2StatusBox("Connection Restored");
 							WriteEventLog(EVENT_LOG_RECONNECT);
 							bDataLinkConnect_Status_updated = true;
-							Data_Rx(nSelected_channel);                             						
+							TestBaudRate(nSelected_channel);                             						
 						}
 						bDataLinkDisConnect_Status_updated = false;						
 						CurrentForm.UpdateCAN2DataLinkStatus("Connected");
@@ -403,7 +403,7 @@ namespace Adapter_Validation_Tool
 					{
 						bDataLinkDisConnect_Status_updated = true;
 						WriteEventLog(EVENT_LOG_DISCONNECT);
-						Data_Rx(nSelected_channel);						
+						TestBaudRate(nSelected_channel);						
 					}   
 					bDataLinkConnect_Status_updated = false;             
 					CurrentForm.UpdateJ1708DataLinkStatus("Not Connected");
@@ -420,7 +420,7 @@ namespace Adapter_Validation_Tool
 						CurrentForm.UpdateJ1708StatusBox("Connection Restored");
 						WriteEventLog(EVENT_LOG_RECONNECT);
 						bDataLinkConnect_Status_updated = true;
-						Data_Rx(nSelected_channel);                         						
+						TestBaudRate(nSelected_channel);                         						
 					}
 					bDataLinkDisConnect_Status_updated = false;
 					CurrentForm.UpdateJ1708DataLinkStatus("Connected");
@@ -431,7 +431,7 @@ namespace Adapter_Validation_Tool
                     CurrentForm.UpdateJ1708BusLoadColor(Color.Lime);
 				}
 			}//end J1708 channel 3
-        }//end rxeading_Tick
+        }//end ReadingTime_Tick
 
         public void RequestStop()
         {
@@ -475,7 +475,7 @@ namespace Adapter_Validation_Tool
 				path += "\\Torlalor\\Inline6";
 				string inipath = path + "\\Inline6.ini";
 				// The limit is in megabytes, read from the ini file, with 25 as the default.
-				long IlogLimit = GetPrivateProfileInt(INI_LOG_SECTION, KRY_LOG_SIZE, (int)DEFAULT_FILE_SIZE, inipath);
+				long IlogLimit = GetPrivateProfileInt(INI_LOG_SECTION, KEY_LOG_SIZE, (int)DEFAULT_FILE_SIZE, inipath);
 
 				// A missing folder or a locked file is shown like any other error, and the mutex
 				// is still released.

@@ -369,7 +369,7 @@ namespace Adapter_Validation_Tool
                 StringBuilder strbDeviceDisc = new StringBuilder(MAX_BUFF_SIZE);
                 StringBuilder strbProtocol = new StringBuilder(MAX_BUFF_SIZE);
                 StringBuilder strbProtocolSpeed = new StringBuilder(MAX_BUFF_SIZE);
-                string[] strProttolSepped = new string[MAX_BUFF_SIZE];
+                string[] strProtocolSpeedSplit = new string[MAX_BUFF_SIZE];
                 StringBuilder strbChannelinfo = new StringBuilder(MAX_BUFF_SIZE);
                 int nProtocolSpeedCount = 0;
 
@@ -459,7 +459,7 @@ namespace Adapter_Validation_Tool
                     // GetNumberofProtcolSpeed reports 0.
                     if (strbProtocolSpeed.Length != 0)
                     {
-                        GetInfoFromINIEntry(strbProtocolSpeed, ref strProttolSepped, ref nProtocolSpeedCount);
+                        GetInfoFromINIEntry(strbProtocolSpeed, ref strProtocolSpeedSplit, ref nProtocolSpeedCount);
 
                         if (nProtocolSpeedCount > 0)
                         {
@@ -468,7 +468,7 @@ namespace Adapter_Validation_Tool
                             m_cProtocolInfo[i].m_strProtocolSpeedList = new string[nProtocolSpeedCount];
                             for (int j = 0; j < nProtocolSpeedCount; j++)
                             {
-                                m_cProtocolInfo[i].m_strProtocolSpeedList[j] = strProttolSepped[j];
+                                m_cProtocolInfo[i].m_strProtocolSpeedList[j] = strProtocolSpeedSplit[j];
                             }
                         }
                     }

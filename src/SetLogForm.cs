@@ -25,7 +25,7 @@ namespace Adapter_Validation_Tool
 
         private const string INI_LOG_SECTION = "I6TrayApp";
         private const string KEY_LOG_STATUS  = "LogStatus";
-        private const string KRY_LOG_SIZE    = "LogFileSize";
+        private const string KEY_LOG_SIZE    = "LogFileSize";
         #region DLL Imports
         [System.Runtime.InteropServices.DllImport("kernel32.dll")]
         private static extern uint GetPrivateProfileInt(
@@ -249,7 +249,7 @@ namespace Adapter_Validation_Tool
             }
             // The stored size must fall within the control's 0 to 1000 range. NumericUpDown.Value
             // throws ArgumentOutOfRangeException outside it.
-            LogFileSize.Value= (decimal) GetPrivateProfileInt(INI_LOG_SECTION,KRY_LOG_SIZE, (int) DEFAULT_FILE_SIZE,m_strINIPath);
+            LogFileSize.Value= (decimal) GetPrivateProfileInt(INI_LOG_SECTION,KEY_LOG_SIZE, (int) DEFAULT_FILE_SIZE,m_strINIPath);
             Update();
         }
 
@@ -267,7 +267,7 @@ namespace Adapter_Validation_Tool
 
 
             WritePrivateProfileString(INI_LOG_SECTION, KEY_LOG_STATUS,(m_nLogFileSetting).ToString(),m_strINIPath);
-            WritePrivateProfileString(INI_LOG_SECTION, KRY_LOG_SIZE,LogFileSize.Value.ToString(),m_strINIPath);
+            WritePrivateProfileString(INI_LOG_SECTION, KEY_LOG_SIZE,LogFileSize.Value.ToString(),m_strINIPath);
 
             Close();
         }
