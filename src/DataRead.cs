@@ -170,7 +170,7 @@ namespace Adapter_Validation_Tool
 
             // The first tick comes after one second, then every second. The state argument is not
             // read.
-            System.Threading.Timer TimerBase = new System.Threading.Timer(ReadingTime_Tick, AutoCompleteMode.None, 1000, 1000);
+            System.Threading.Timer TimerBase = new System.Threading.Timer(ReadingTime_Tick, null, 1000, 1000);
             bRun = true;
 			nEventTrace_index = 0; //initialize
             while (bRun)
@@ -280,7 +280,7 @@ namespace Adapter_Validation_Tool
         private void ReadingTime_Tick(Object state)
         {
             string strMsgCntCalc = String.Empty;
-            float fBusLoadCalc = (float)0.0;
+            float fBusLoadCalc = 0.0f;
             // The count is taken and reset each tick, so it is messages per second.
             UInt64 nMsgDump;
             lock (oTraceLock)
@@ -304,7 +304,6 @@ namespace Adapter_Validation_Tool
 				if (nEventTrace_index >= EVENT_LOG_DURATION) {
 					nEventTrace_index = 0;
 				}
-				SecEventData = String.Empty;
 			}
 
 			// Both status flags start true, so the first tick logs no event. A disconnect is
@@ -580,8 +579,7 @@ namespace Adapter_Validation_Tool
 								k = 0;
 							}
 						}
-						DateTime System_CurrentTimeData = DateTime.Now;
-						TimeSpan ConnectTime = System_CurrentTimeData - CurrentForm.Start_time;
+						TimeSpan ConnectTime = DateTime.Now - CurrentForm.Start_time;
 						if (ConnectTime.Hours < 99) {
 							EventStruct.Connect_Time =
 								Convert.ToInt16(Math.Floor(ConnectTime.TotalHours)).ToString("D2") + ":" + ConnectTime.Minutes.ToString("D2") + ":" + ConnectTime.Seconds.ToString("D2") + "." + (ConnectTime.Ticks / 1000 % 10000).ToString("D4");

@@ -423,7 +423,7 @@ namespace Adapter_Validation_Tool
                 for (i = 0; i < m_nNumofDeviceID; i++)
                 {
                     //Device ID
-                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[i].ToString(), KEY_DEVICE_DESCRIPTION, null, strbDeviceDisc, MAX_BUFF_SIZE, strVendorINIPath);
+                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[i], KEY_DEVICE_DESCRIPTION, null, strbDeviceDisc, MAX_BUFF_SIZE, strVendorINIPath);
                     // Every listed device needs both DeviceDescription and DeviceID in its own
                     // section. The first device without them stops the parse, and the flag in
                     // UpdateVendorInfo stays false.
@@ -431,7 +431,7 @@ namespace Adapter_Validation_Tool
                         return ERR_DEVICE_DESCRIPTION_NOT_AVAILABLE;
                     // strbDeviceList is reused here for the DeviceID value. This is possible
                     // because the Devices list was already split into m_strDeviceIDList above.
-                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[i].ToString(), KEY_DEVICE_ID, null, strbDeviceList, MAX_BUFF_SIZE, strVendorINIPath);
+                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[i], KEY_DEVICE_ID, null, strbDeviceList, MAX_BUFF_SIZE, strVendorINIPath);
                     if (strbDeviceList.Length == 0)
                         return ERR_DEVICEID_INFO_NOT_AVAILABLE;
 
@@ -445,7 +445,7 @@ namespace Adapter_Validation_Tool
                 for (i = 0; i < m_nNumOfProtocol; i++)
                 {
                     //Protocol string    
-                    GetPrivateProfileString(SECTION_PROTOCOL_INFORMATION + m_strProtocolIDList[i].ToString(), KEY_PROTOCOL_STRING, null, strbProtocol, MAX_BUFF_SIZE, strVendorINIPath);
+                    GetPrivateProfileString(SECTION_PROTOCOL_INFORMATION + m_strProtocolIDList[i], KEY_PROTOCOL_STRING, null, strbProtocol, MAX_BUFF_SIZE, strVendorINIPath);
                     // Each protocol ID needs a ProtocolString in its section. That string is the
                     // name callers pass to ClinetConnect and the Get* methods.
                     if (strbProtocol.Length == 0)
@@ -453,7 +453,7 @@ namespace Adapter_Validation_Tool
                     m_cProtocolInfo[i].m_strProtocolName = strbProtocol.ToString();
 
                     //Protocol speed
-                    GetPrivateProfileString(SECTION_PROTOCOL_INFORMATION + m_strProtocolIDList[i].ToString(), KEY_PROTOCOL_SPEED, null, strbProtocolSpeed, MAX_BUFF_SIZE, strVendorINIPath);
+                    GetPrivateProfileString(SECTION_PROTOCOL_INFORMATION + m_strProtocolIDList[i], KEY_PROTOCOL_SPEED, null, strbProtocolSpeed, MAX_BUFF_SIZE, strVendorINIPath);
                     // A missing ProtocolSpeed key leaves the speed list null. ClinetConnect then
                     // skips speed validation, GetBaudRateList returns success without writing, and
                     // GetNumberofProtcolSpeed reports 0.
@@ -481,7 +481,7 @@ namespace Adapter_Validation_Tool
                 for (i = 0; i < m_nNumOfProtocol; i++)
                 {
                     //Number of channels
-                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[INDEX_ZERO].ToString(),"Multi" + m_cProtocolInfo[i].m_strProtocolName + "Channels", null, strbChannelinfo, MAX_BUFF_SIZE, strVendorINIPath);
+                    GetPrivateProfileString(SECTION_DEVICE_INFORMATION + m_strDeviceIDList[INDEX_ZERO],"Multi" + m_cProtocolInfo[i].m_strProtocolName + "Channels", null, strbChannelinfo, MAX_BUFF_SIZE, strVendorINIPath);
                     // A missing key gives one channel. A non-numeric value makes Convert.ToInt32
                     // throw, and the method then returns ERR_SYSTEM_EXCEPTION_PARSE_VENDOR_INI.
                     if (strbChannelinfo.Length > 0)
@@ -760,7 +760,7 @@ namespace Adapter_Validation_Tool
                 }
 
                 //TR-07128 : To make the connection through connection tool.
-                nResult = fp_RP1210ClientConnect((IntPtr)0, (short)nDeviceID, strProtocolName, 0, 0, (short)0);
+                nResult = fp_RP1210ClientConnect(IntPtr.Zero, nDeviceID, strProtocolName, 0, 0, 0);
 
                 return nResult;
             }
@@ -855,7 +855,7 @@ namespace Adapter_Validation_Tool
                 }
 
                 //TR-07128 : To make the connection through connection tool.
-                nResult = fp_RP1210ClientConnect((IntPtr)0, (short)nDeviceID, strProtocolName, 0, 0, (short)0);
+                nResult = fp_RP1210ClientConnect(IntPtr.Zero, nDeviceID, strProtocolName, 0, 0, 0);
 
                 return nResult;
             }
@@ -1045,7 +1045,7 @@ namespace Adapter_Validation_Tool
             {
                 // This has the same sign rule as the error returns above, so an exception during
                 // the read returns -1303, never 1303.
-                return ERR_SYSTEM_EXCEPTION_READ_MSG_CMD * (short)MINUS_ONE;
+                return ERR_SYSTEM_EXCEPTION_READ_MSG_CMD * MINUS_ONE;
             }
         }
 
@@ -1408,8 +1408,7 @@ namespace Adapter_Validation_Tool
         public string GetLastErrorString(int ErrorCode)
         {
             string strErrString=string.Empty ;
-            int Error = ErrorCode;
-            switch (Error)
+            switch (ErrorCode)
             {
                 case ERR_SYSTEM_EXCEPTION_PARSE_RP1210INI:
                     strErrString = "System Exception occurs in ParseRP1210BINI function";

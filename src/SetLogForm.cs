@@ -249,7 +249,7 @@ namespace Adapter_Validation_Tool
             }
             // The stored size must fall within the control's 0 to 1000 range. NumericUpDown.Value
             // throws ArgumentOutOfRangeException outside it.
-            LogFileSize.Value= (decimal) GetPrivateProfileInt(INI_LOG_SECTION,KEY_LOG_SIZE, (int) DEFAULT_FILE_SIZE,m_strINIPath);
+            LogFileSize.Value= GetPrivateProfileInt(INI_LOG_SECTION,KEY_LOG_SIZE, (int) DEFAULT_FILE_SIZE,m_strINIPath);
             Update();
         }
 
@@ -266,7 +266,7 @@ namespace Adapter_Validation_Tool
             }
 
 
-            WritePrivateProfileString(INI_LOG_SECTION, KEY_LOG_STATUS,(m_nLogFileSetting).ToString(),m_strINIPath);
+            WritePrivateProfileString(INI_LOG_SECTION, KEY_LOG_STATUS,m_nLogFileSetting.ToString(),m_strINIPath);
             WritePrivateProfileString(INI_LOG_SECTION, KEY_LOG_SIZE,LogFileSize.Value.ToString(),m_strINIPath);
 
             Close();
